@@ -1,0 +1,41 @@
+using DG.Tweening;
+using UnityEngine;
+
+public class AutoPlayGame : MonoBehaviour
+{
+    public InputController userInput;
+
+    void Start()
+    {
+        userInput = FindObjectOfType<InputController>();
+        AutoClick();
+    }
+
+    /// <summary>
+    /// Reschedules itself every 2 seconds, forever. Each tick turns the snake once.
+    /// </summary>
+    void AutoClick(){
+        DOTween.Sequence()
+                .AppendInterval(2)
+                .OnComplete(() =>
+                {
+                    if (userInput)
+                    {
+                        userInput.SnakeTurn();
+                    }
+                    else
+                    {
+                        // A tick that finds no InputController only searches again. The turn waits
+                        // until the next tick.
+                        userInput = FindObjectOfType<InputController>();
+                    }
+                    AutoClick();
+                })
+                 ;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+}
