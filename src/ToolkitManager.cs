@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using System;
+using Chronos;
+using UnityEngine.EventSystems;
 
 /// <summary>
 /// Shop controller that builds the power-up buttons and handles each purchase after a coin check

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class GameManagerTutorial : MonoBehaviour
+{
+    public static GameManagerTutorial Instance;
+    public GameObject[] reverseFoodList;
+    public GameObject endPointCover;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    public void OpenEndPointCover()
+    {
+        Common.ShareInstance().isEndPointOpening = true;
+        GameObjectHelper.Hide(endPointCover);
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GridGenerator : MonoBehaviour
+{
+    public class GridSquare
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class StarController : MonoBehaviour
+{
+    public void EatStar()
+    {
+        Common.ShareInstance().star++;
+        gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class StarFragmentController : MonoBehaviour
+{
+    public void EatStar()
+    {
+        Common.ShareInstance().starfragments++;
+        gameObject.SetActive(false);
+    }
+}
