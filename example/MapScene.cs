@@ -37,8 +37,8 @@ public static class MapScene
         map.chapter1UnlockPref = Prefab("Chapter1Unlock", prefabs);
         map.chapter2UnlockPref = Prefab("Chapter2Unlock", prefabs);
         map.chapter3UnlockPref = Prefab("Chapter3Unlock", prefabs);
-        map.unlockChapter2 = Button("UnlockChapter2", root, map.UnlockChapter2);
-        map.unlockChapter3 = Button("UnlockChapter3", root, map.UnlockChapter3);
+        map.unlockChapter2 = Button("UnlockChapter2", root, null);
+        map.unlockChapter3 = Button("UnlockChapter3", root, null);
 
         GameObject[] levels = new GameObject[LevelCount];
         for (int i = 0; i < LevelCount; i++)

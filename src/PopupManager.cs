@@ -96,6 +96,7 @@ public class PopupManager : Singleton<PopupManager>
             obj = new GameObject(popupName);
             obj.transform.SetParent(transform);
             obj.AddComponent<Popup>();
+            obj.SetActive(false);
         }
         return obj.GetComponent<Popup>();
     }

@@ -256,9 +256,6 @@ namespace UnityEngine
         {
             if (type == typeof(Transform)) return _transform;
             if (type == typeof(RectTransform)) { MakeRect(); return _transform; }
-            foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
             if (typeof(UI.Graphic).IsAssignableFrom(type) || typeof(CanvasGroup).IsAssignableFrom(type) || typeof(UI.ScrollRect).IsAssignableFrom(type)) MakeRect();
             var c = (Component)Activator.CreateInstance(type, true);
             c._gameObject = this;
