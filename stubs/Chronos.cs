@@ -45,11 +45,10 @@ namespace Chronos
 
     public class Clock
     {
-        public readonly string key;
         float scale = 1, lerpFrom, lerpTo, lerpDuration, lerpTime;
         bool lerping;
 
-        public Clock(string key) { this.key = key; }
+        public Clock(string key) { }
 
         public float localTimeScale
         {

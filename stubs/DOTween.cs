@@ -8,8 +8,8 @@ namespace DG.Tweening
     public delegate void TweenCallback();
     public delegate void DOSetter<T>(T pNewValue);
 
-    public enum Ease { Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InBack, OutBack, InOutBack }
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum Ease { Linear, OutSine, InOutSine, OutQuad, InBack, OutBack }
+    public enum LoopType { Restart, Yoyo }
 
     public abstract class Tween
     {
@@ -55,7 +55,6 @@ namespace DG.Tweening
         internal float Progress(int idx, float frac) => loopType switch
         {
             LoopType.Yoyo => idx % 2 == 1 ? Eval(ease, 1 - frac) : Eval(ease, frac),
-            LoopType.Incremental => idx + Eval(ease, frac),
             _ => Eval(ease, frac),
         };
 
@@ -65,20 +64,14 @@ namespace DG.Tweening
 
         internal static float Eval(Ease e, float t)
         {
-            const float c1 = 1.70158f, c2 = c1 * 1.525f, c3 = c1 + 1;
+            const float c1 = 1.70158f, c3 = c1 + 1;
             switch (e)
             {
-                case Ease.InSine: return 1 - MathF.Cos(t * MathF.PI / 2);
                 case Ease.OutSine: return MathF.Sin(t * MathF.PI / 2);
                 case Ease.InOutSine: return -(MathF.Cos(MathF.PI * t) - 1) / 2;
-                case Ease.InQuad: return t * t;
                 case Ease.OutQuad: return t * (2 - t);
-                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - (2 - 2 * t) * (2 - 2 * t) / 2;
                 case Ease.InBack: return c3 * t * t * t - c1 * t * t;
                 case Ease.OutBack: return 1 + c3 * MathF.Pow(t - 1, 3) + c1 * (t - 1) * (t - 1);
-                case Ease.InOutBack:
-                    return t < 0.5f ? (4 * t * t * ((c2 + 1) * 2 * t - c2)) / 2
-                                    : ((2 * t - 2) * (2 * t - 2) * ((c2 + 1) * (t * 2 - 2) + c2) + 2) / 2;
                 default: return t;
             }
         }

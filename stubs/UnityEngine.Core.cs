@@ -26,16 +26,8 @@ namespace UnityEngine
         public override int GetHashCode() => id;
 
         // ---- Instantiate ----
-        public static Object Instantiate(Object original) => Clone(original, null, false, null, null);
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, null, null);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Clone(original, parent, instantiateInWorldSpace, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone(original, parent, true, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, true, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, true, position, rotation);
 
         static Object Clone(Object original, Transform parent, bool worldStays, Vector3? pos, Quaternion? rot)
         {
@@ -207,7 +199,6 @@ namespace UnityEngine
         public int layer;
 
         internal GameObject(bool bare) { }
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, new Type[0]) { }
         public GameObject(string name, params Type[] components)
         {
@@ -220,7 +211,6 @@ namespace UnityEngine
         }
 
         public Transform transform => _transform;
-        public GameObject gameObject => this;
         public bool activeSelf => _activeSelf;
         public bool activeInHierarchy
         {
@@ -249,8 +239,6 @@ namespace UnityEngine
                 if (ch._gameObject._activeSelf) NotifyActivation(ch._gameObject);
         }
 
-        public bool CompareTag(string t) => tag == t;
-
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
@@ -278,20 +266,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { foreach (var c in components) if (c is T t) return t; return default; }
-        public Component GetComponent(Type type) { foreach (var c in components) if (type.IsInstanceOfType(c)) return c; return null; }
         public T[] GetComponents<T>() { var r = new List<T>(); foreach (var c in components) if (c is T t) r.Add(t); return r.ToArray(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            if (!includeInactive && !activeInHierarchy) return default;
-            T r = GetComponent<T>();
-            if (r != null) return r;
-            foreach (var ch in _transform.children)
-            {
-                r = ch._gameObject.GetComponentInChildren<T>(includeInactive);
-                if (r != null) return r;
-            }
-            return default;
-        }
 
         public void SendMessage(string methodName, object value = null)
         {
@@ -326,11 +301,7 @@ namespace UnityEngine
         public Transform transform => _gameObject?.transform;
         public override string name { get => _gameObject?.name; set => _gameObject.name = value; }
         public string tag { get => _gameObject.tag; set => _gameObject.tag = value; }
-        public bool CompareTag(string t) => _gameObject.tag == t;
         public T GetComponent<T>() => _gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => _gameObject.GetComponent(type);
-        public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentInChildren<T>(includeInactive);
         public void SendMessage(string methodName, object value = null) => _gameObject.SendMessage(methodName, value);
     }
 
@@ -384,23 +355,16 @@ namespace UnityEngine
             c.Tick();
             return c;
         }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in Engine.coroutines) if (c.owner == this && c.root == routine) c.done = true; }
-        public void StopAllCoroutines() => Engine.StopFor(this, null);
 
         public void Invoke(string methodName, float time)
         {
             MethodInfo m = Engine.FindMethod(GetType(), methodName, 0);
             if (m == null) { Debug.LogError($"Trying to Invoke method: {GetType().Name}.{methodName} couldn't be called."); return; }
-            Engine.timers.Add(new Engine.Timer { owner = this, name = methodName, remaining = time, frame = Time.frameCount, action = () => Engine.Invoke(m, this, null) });
+            Engine.timers.Add(new Engine.Timer { owner = this, remaining = time, frame = Time.frameCount, action = () => Engine.Invoke(m, this, null) });
         }
-        public void CancelInvoke() { foreach (var t in Engine.timers) if (t.owner == this) t.done = true; }
-        public void CancelInvoke(string methodName) { foreach (var t in Engine.timers) if (t.owner == this && t.name == methodName) t.done = true; }
-
-        public static void print(object message) => Debug.Log(message);
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Vector3 lp, ls = Vector3.one;
         internal Quaternion lr = Quaternion.identity;
@@ -410,7 +374,6 @@ namespace UnityEngine
         public Vector3 localPosition { get => lp; set => lp = value; }
         public Quaternion localRotation { get => lr; set => lr = value; }
         public Vector3 localScale { get => ls; set => ls = value; }
-        public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
 
         public Vector3 position
         {
@@ -441,20 +404,6 @@ namespace UnityEngine
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t._parent) if (t == p) return true; return false; }
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
-
-        public Transform Find(string n)
-        {
-            Transform cur = this;
-            foreach (var part in n.Split('/'))
-            {
-                Transform next = null;
-                foreach (var c in cur.children) if (c.name == part) { next = c; break; }
-                if (next == null) return null;
-                cur = next;
-            }
-            return cur;
-        }
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -486,10 +435,7 @@ namespace UnityEngine
 
     public sealed class RectTransform : Transform
     {
-        public Vector2 sizeDelta;
-        public Vector2 pivot = new Vector2(0.5f, 0.5f);
         public Vector2 anchoredPosition { get => lp; set => lp = new Vector3(value.x, value.y, lp.z); }
-        public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
     }
 
     public class ScriptableObject : Object
@@ -515,17 +461,9 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly double until;
-        public WaitForSecondsRealtime(float time) { until = Time.realT + time; }
-        public override bool keepWaiting => Time.realT < until;
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator root;
         internal bool done;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         int waitFrame = -1;
@@ -533,7 +471,7 @@ namespace UnityEngine
         Coroutine waitFor;
         List<Coroutine> waiters;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; root = routine; stack.Push(routine); }
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
 
         internal void Tick()
         {
@@ -570,15 +508,12 @@ namespace UnityEngine
 
     public static class Time
     {
-        internal static double timeD, realT;
+        internal static double timeD;
         public static float time => (float)timeD;
         public static float deltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
-        public static float unscaledTime => (float)realT;
         public static float unscaledDeltaTime { get; internal set; }
-        public static float realtimeSinceStartup => (float)realT;
         public static int frameCount { get; internal set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
     }
 
     // Host-only API (not Unity's): the host drives frames with Step/Run and clears everything with Reset.
@@ -591,7 +526,7 @@ namespace UnityEngine
         internal static bool inFrame;
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
-        internal class Timer { public MonoBehaviour owner; public string name; public float remaining; public int frame; public bool done; public Action action; }
+        internal class Timer { public MonoBehaviour owner; public float remaining; public int frame; public bool done; public Action action; }
 
         public static void Step(float deltaTime)
         {
@@ -601,7 +536,6 @@ namespace UnityEngine
                 Time.unscaledDeltaTime = deltaTime;
                 Time.deltaTime = deltaTime * Time.timeScale;
                 Time.timeD += Time.deltaTime;
-                Time.realT += deltaTime;
                 Time.frameCount++;
 
                 behaviours.RemoveAll(b => b.destroyed);
@@ -657,11 +591,11 @@ namespace UnityEngine
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); timers.Clear();
             inFrame = false;
             SceneManagement.SceneManager.ResetState();
-            Time.timeD = Time.realT = 0; Time.deltaTime = Time.unscaledDeltaTime = 0;
+            Time.timeD = 0; Time.deltaTime = Time.unscaledDeltaTime = 0;
             Time.frameCount = 0; Time.timeScale = 1f;
             PlayerPrefs.DeleteAll();
             Input.touchList = new Touch[0];
-            Screen.width = 1080; Screen.height = 1920;
+            Screen.height = 1920;
             AndroidJavaClass.statics.Clear();
             EventSystems.EventSystem.current = null;
         }

@@ -13,20 +13,12 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void Log(object message, Object context) => Console.WriteLine(message);
-        public static void LogFormat(string format, params object[] args) => Console.WriteLine(format, args);
-        public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
-        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
-        public static void LogError(object message, Object context) => LogError(message);
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         public static void LogException(Exception exception) => Console.Error.WriteLine("Exception: " + exception);
     }
 
     public static class Screen
     {
-        public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
     }
 
@@ -39,23 +31,10 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        public static void SetInt(string key, int value) => values[key] = value;
-        public static void SetFloat(string key, float value) => values[key] = value;
-        public static void SetString(string key, string value) => values[key] = value;
-        public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-        public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) => values.Remove(key);
         public static void DeleteAll() => values.Clear();
-        public static void Save() { }
     }
 
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone => true;
-        public float progress => 1f;
-    }
+    public class AsyncOperation : YieldInstruction { }
 
     public static class Resources
     {
@@ -63,13 +42,12 @@ namespace UnityEngine
     }
 
     // ---- Input ----
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved }
 
     public struct Touch
     {
         public int fingerId { get; set; }
         public TouchPhase phase { get; set; }
-        public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
     }
 
@@ -78,7 +56,6 @@ namespace UnityEngine
         internal static Touch[] touchList = new Touch[0];
         public static int touchCount => touchList.Length;
         public static Touch GetTouch(int index) => touchList[index];
-        public static Touch[] touches => (Touch[])touchList.Clone();
         // Host-only: the touches seen during the next frame (cleared at the end of it).
         public static void SetTouches(params Touch[] touches) { touchList = touches ?? new Touch[0]; }
     }
@@ -118,74 +95,39 @@ namespace UnityEngine
     public class Shader : Object { }
     public class Mesh : Object { }
 
-    public class Renderer : Component
-    {
-        public bool enabled { get; set; } = true;
-    }
+    public class Renderer : Component { }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 
     public class Camera : Behaviour { }
 
-    public class Collider2D : Behaviour
-    {
-        public bool isTrigger { get; set; }
-        public Vector2 offset { get; set; }
-    }
+    public class Collider2D : Behaviour { }
 
-    public class BoxCollider2D : Collider2D { public Vector2 size { get; set; } = Vector2.one; }
+    public class BoxCollider2D : Collider2D { }
 
     public sealed class AudioClip : Object
     {
-        public int samples { get; private set; }
-        public int channels { get; private set; }
-        public int frequency { get; private set; }
-        public float length => frequency > 0 ? (float)samples / frequency : 0f;
-
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-            => new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+            => new AudioClip { name = name };
     }
 
     public class AudioSource : Behaviour
     {
-        bool playing;
-        double endTime, oneShotEnd = -1;
-
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
-        public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
 
-        public bool isPlaying => (playing && (loop || Time.realT < endTime)) || Time.realT < oneShotEnd;
-
-        public void Play()
-        {
-            if (clip == null) return;
-            playing = true;
-            endTime = Time.realT + clip.length;
-        }
-        public void Stop() { playing = false; oneShotEnd = -1; }
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
-        {
-            if (clip == null) return;
-            oneShotEnd = Math.Max(oneShotEnd, Time.realT + clip.length);
-        }
+        public void Play() { }
     }
 
     // ---- WWW: a real HTTP request run in the background ----
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         static readonly HttpClient client = new HttpClient();
         volatile bool done;
 
-        public string url { get; }
-        public bool isDone => done;
         public byte[] bytes { get; private set; } = new byte[0];
         public string text { get; private set; } = "";
         public string error { get; private set; }
@@ -195,7 +137,6 @@ namespace UnityEngine
         public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
-            this.url = url;
             var req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
             if (postData != null) req.Content = new ByteArrayContent(postData);
             if (headers != null)
@@ -222,12 +163,10 @@ namespace UnityEngine
                 finally { req.Dispose(); done = true; }
             });
         }
-
-        public void Dispose() { }
     }
 
     // ---- Android: does not run Java; calls are recorded for the host ----
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         public readonly string className;
         // Host-readable record of the calls made on this object, as "method(arg1,arg2)".
@@ -239,7 +178,6 @@ namespace UnityEngine
         public T Call<T>(string methodName, params object[] args) { Record(methodName, args); return default; }
         void Record(string methodName, object[] args) =>
             calls.Add(methodName + "(" + string.Join(",", (args ?? new object[0]).Select(a => a?.ToString() ?? "null")) + ")");
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
@@ -264,8 +202,6 @@ namespace UnityEngine
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 }
 
@@ -273,13 +209,11 @@ namespace UnityEngine.SceneManagement
 {
     using UnityEngine.Events;
 
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
         public string name { get; internal set; }
-        public bool isLoaded => true;
-        public override string ToString() => name;
     }
 
     public static class SceneManager
