@@ -47,11 +47,6 @@ public class GameServer : IDisposable
         lock (users) { users[userId].Friends.Add(friendId); users[friendId].Friends.Add(userId); }
     }
 
-    public int HightestLevel(string id)
-    {
-        lock (users) return users[id].HightestLevel;
-    }
-
     public string AvatarUrl(string id)
     {
         return Url + "avatar?id=" + Uri.EscapeDataString(id);
