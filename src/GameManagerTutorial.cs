@@ -9,6 +9,8 @@ public class GameManagerTutorial : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        Common.ShareInstance().isEndPointOpening = false;
+        Common.ShareInstance().isGamePause = false;
     }
 
     public void OpenEndPointCover()

@@ -1,4 +1,4 @@
-// Stand-in for the Chronos time-control library: a Timekeeper singleton holding named clocks whose time scales lerp on unscaled time.
+// Stand-in for the Chronos time-control library: a Timekeeper singleton of the current scene holding named clocks whose time scales lerp on unscaled time.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -17,9 +17,7 @@ namespace Chronos
                     _instance = FindObjectOfType<T>();
                     if ((UnityEngine.Object)_instance == null)
                     {
-                        var go = new GameObject(typeof(T).Name);
-                        DontDestroyOnLoad(go);
-                        _instance = go.AddComponent<T>();
+                        _instance = new GameObject(typeof(T).Name).AddComponent<T>();
                     }
                 }
                 return _instance;

@@ -373,6 +373,26 @@ public class TutorialTests : GameTest
     }
 
     [Fact]
+    public void Scene1PlayedAgainOpensItsEndPointAgain()
+    {
+        SceneManager.LoadScene("Tutorial1");
+        for (int play = 0; play < 2; play++)
+        {
+            Stage();
+            var c = Add<TutorialScene1Controller>();
+            var foods = Foods<FoodController>(Settings.FoodTag);
+            Engine.Step(Dt);
+            Assert.False(Paused);
+            Assert.Equal(1f, Clock("Snake"));
+            OpensEndPointOnce(c, foods, "tutorial2");
+            EndPanel(c, "tutorial5");
+            c.PlayAgain();
+            Engine.Run(1.6f);
+        }
+        Assert.Equal(new[] { "Tutorial1", "Tutorial1", "Tutorial1" }, loads);
+    }
+
+    [Fact]
     public void Scene2HintsEndPointAndNextSceneSavesBeginTutorial()
     {
         Stage();
