@@ -27,8 +27,7 @@ public class FemaleInputController : MonoBehaviour {
         // A tap made during the cooldown is kept and replayed once it ends. Only one turn is kept.
         if (isWaitToTurn)
         {
-            // The replay rechecks only isCantMove, not game over or map completion.
-            if (!Common.ShareInstance().isCantMove)
+            if (!Common.ShareInstance().isCantMove && !Common.ShareInstance().isGameOver && !Common.ShareInstance().isMapCompleted)
             {
                 if (Time.time - this.lastClickTime >= this.timePerClick && Time.time - this.lastDoActionTime >= this.timePerAction)
                 {

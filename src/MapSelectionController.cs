@@ -368,11 +368,12 @@ public class MapSelectionController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Shows only 1 to 3 friend slots. A group with more than three friends shows none.
+    /// Shows 1 to 3 friend slots. A group with more than three friends shows its first three.
     /// </summary>
     private void SettingFriend(GameObject mapBtn, ApiFriendHightestLevelHashtable data) {
         switch (data.Friends.Count)
         {
+            default:
             case 3:
                 StartCoroutine(LoadFriendAvatar(GameObjectHelper.FindInChildren(mapBtn, Settings.MapFriend1), data.Friends[0].FriendAvatar));
                 StartCoroutine(LoadFriendAvatar(GameObjectHelper.FindInChildren(mapBtn, Settings.MapFriend2), data.Friends[1].FriendAvatar));

@@ -147,16 +147,14 @@ static public class SpriteHelper
             uvRight = uvLeft + rect.width / texture.width;
             uvBottom = (rect.y + offset.y) / texture.height;
             uvTop = uvBottom + rect.height / texture.height;
-            // Unlike the outer edges, these border cuts ignore the texture rect, so they match the
-            // sprite's own edges only when the sprite fills the whole texture from its origin.
-            uvMiddle1 = border.y / texture.height;
+            uvMiddle1 = uvBottom + border.y / texture.height;
             // Border order is x left, y bottom, z right, w top; e.g. w 16 on a 128-high texture
             // puts the top cut at 1 - 0.125 = 0.875.
-            uvMiddle2 = 1f - (border.w / texture.height);
+            uvMiddle2 = uvTop - (border.w / texture.height);
             // uvMiddle3 and uvMiddle4 are the horizontal cuts, left then right, while 1 and 2 are
             // the vertical cuts, bottom then top.
-            uvMiddle3 = border.x / texture.width;
-            uvMiddle4 = 1f - (border.z / texture.width);
+            uvMiddle3 = uvLeft + border.x / texture.width;
+            uvMiddle4 = uvRight - (border.z / texture.width);
             return true;
         }
         return false;
@@ -184,10 +182,10 @@ static public class SpriteHelper
             uvRight = uvLeft + rect.width / texture.width;
             uvBottom = (rect.y + offset.y) / texture.height;
             uvTop = uvBottom + rect.height / texture.height;
-            uvMiddle1 = border.y / texture.height;
-            uvMiddle2 = 1f - (border.w / texture.height);
-            uvMiddle3 = border.x / texture.width;
-            uvMiddle4 = 1f - (border.z / texture.width);
+            uvMiddle1 = uvBottom + border.y / texture.height;
+            uvMiddle2 = uvTop - (border.w / texture.height);
+            uvMiddle3 = uvLeft + border.x / texture.width;
+            uvMiddle4 = uvRight - (border.z / texture.width);
 
             //uvの両端から指定して必要だけずらす
             var uvMiddleRangeX = uvMiddle4 - uvMiddle3;

@@ -91,7 +91,7 @@ public class GameServer : IDisposable
         if (path.EndsWith("friends"))
         {
             if (id == null || !users.ContainsKey(id)) return Refuse("Unknown user");
-            JsonArray groups = new JsonArray(users[id].Friends.GroupBy(f => users[f].HightestLevel).OrderBy(g => g.Key).Select(g => (JsonNode)new JsonObject {
+            JsonArray groups = new JsonArray(users[id].Friends.Where(f => users[f].HightestLevel > 0).GroupBy(f => users[f].HightestLevel).OrderBy(g => g.Key).Select(g => (JsonNode)new JsonObject {
                 ["Level"] = g.Key,
                 ["Friends"] = new JsonArray(g.Select(f => (JsonNode)new JsonObject { ["FriendAvatar"] = AvatarUrl(f) }).ToArray())
             }).ToArray());

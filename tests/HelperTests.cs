@@ -83,11 +83,14 @@ public class HelperTests : GameTest
         Assert.True(inner.GetUVs(ref l, ref t, ref r, ref b));
         Assert.Equal(new[] { .25f, .75f, .75f, .25f }, new[] { l, t, r, b });
         l = t = r = b = 0;
+        var innerCuts = new[] { .3125f, .625f, .265625f, .703125f };
         Assert.True(inner.GetUVs(ref l, ref t, ref r, ref b, ref m1, ref m2, ref m3, ref m4));
         Assert.Equal(new[] { .25f, .75f, .75f, .25f }, new[] { l, t, r, b });
-        l = t = r = b = 0;
+        Assert.Equal(innerCuts, new[] { m1, m2, m3, m4 });
+        l = t = r = b = m1 = m2 = m3 = m4 = 0;
         Assert.True(inner.GetUVs(0, 0, 0, 0, ref l, ref t, ref r, ref b, ref m1, ref m2, ref m3, ref m4));
         Assert.Equal(new[] { .25f, .75f, .75f, .25f }, new[] { l, t, r, b });
+        Assert.Equal(innerCuts, new[] { m1, m2, m3, m4 });
 
         Assert.True(whole.GetUVs(ref l, ref t, ref r, ref b, ref m1, ref m2, ref m3, ref m4));
         Assert.Equal(new[] { .125f, .75f, .03125f, .90625f }, new[] { m1, m2, m3, m4 });

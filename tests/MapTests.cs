@@ -207,6 +207,27 @@ public class MapTests : GameTest
     }
 
     [Fact]
+    public void FriendsWithNoLevelAreLeftOutAndBigGroupsShowThree()
+    {
+        using (GameServer server = new GameServer())
+        {
+            Settings.ServerUrl = server.Url;
+            string id = UserData.Instance.UserId;
+            server.AddUser(id, "Ann");
+            foreach (var friend in new[] { "f0:0", "f4:4", "f9a:9", "f9b:9", "f9c:9", "f9d:9" })
+            {
+                string[] f = friend.Split(':');
+                server.AddUser(f[0], f[0], int.Parse(f[1]));
+                server.AddFriend(id, f[0]);
+            }
+            Load();
+            map.LoginFB();
+            RunUntil(() => GameObjectHelper.FindInChildren(Btn(9), Settings.MapFriend3).activeSelf);
+            Assert.Equal(new[] { true, false, false, true, true, true }, new[] { 4, 9 }.SelectMany(l => new[] { 1, 2, 3 }.Select(f => GameObjectHelper.FindInChildren(Btn(l), "MapFriend" + f).activeSelf)).ToArray());
+        }
+    }
+
+    [Fact]
     public void LoginRefusedOrUnansweredChangesNothing()
     {
         GameServer server = new GameServer();

@@ -86,6 +86,20 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void FemaleTapKeptInsideCooldownDoesNotTurnAfterGameOver()
+    {
+        var snake = FemaleScene();
+        Touch(TouchPhase.Began);
+        Engine.Run(0.5f);
+        Touch(TouchPhase.Began);
+        Engine.Run(0.1f);
+        Touch(TouchPhase.Began);
+        Common.ShareInstance().isGameOver = true;
+        Engine.Run(0.5f);
+        Assert.Equal(Vector2.down, snake.direction);
+    }
+
+    [Fact]
     public void AutoPlayTurnsEveryTwoSecondsByCommonTurnRight()
     {
         var snake = new GameObject("Snake").AddComponent<MySnake>();
