@@ -4,6 +4,7 @@ using UnityEngine;
 public class AutoPlayGame : MonoBehaviour
 {
     public InputController userInput;
+    private Sequence autoClickSequence;
 
     void Start()
     {
@@ -12,10 +13,11 @@ public class AutoPlayGame : MonoBehaviour
     }
 
     /// <summary>
-    /// Reschedules itself every 2 seconds, forever. Each tick turns the snake once.
+    /// Reschedules itself every 2 seconds until this object is destroyed. Each tick turns the snake
+    /// once.
     /// </summary>
     void AutoClick(){
-        DOTween.Sequence()
+        autoClickSequence = DOTween.Sequence()
                 .AppendInterval(2)
                 .OnComplete(() =>
                 {
@@ -37,5 +39,10 @@ public class AutoPlayGame : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+    }
+
+    void OnDestroy()
+    {
+        autoClickSequence?.Kill();
     }
 }

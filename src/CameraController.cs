@@ -64,7 +64,7 @@ public class CameraController : MonoBehaviour
                     this.transform.position = Vector2.Lerp(this.transform.position, targetPos, Time.deltaTime * 5);
                 }
             }
-        }else{
+        }else if(snakeHead){
             // Dead zone of 1.5 units. The camera moves only when the head is farther away than
             // that, then aims to keep it exactly 1.5 ahead.
             if(snakeHead.transform.position.x - this.transform.position.x > 1.5f)

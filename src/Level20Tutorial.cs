@@ -17,6 +17,8 @@ public class Level20Tutorial : MonoBehaviour {
             Common.ShareInstance().isGameTutorial = true;
             Common.ShareInstance().isCurrentMapTutorial = true;
             UserData.Instance.Save();
+        } else {
+            Common.ShareInstance().isCurrentMapTutorial = false;
         }
     }
 	

@@ -19,8 +19,8 @@ public class Level3Tutorial : MonoBehaviour
 
     private void Start()
     {
-        // Only arms tutorial mode while phase 1_2 is unfinished; later loads leave
-        // isCurrentMapTutorial untouched, so the trigger stays inert.
+        // Only arms tutorial mode while phase 1_2 is unfinished; later loads clear
+        // isCurrentMapTutorial, so the trigger stays inert.
         if (!UserData.Instance.CompleteTutorialPhase1_2)
         {
             UserData.Instance.WasPlayedTutorial = true;
@@ -28,6 +28,8 @@ public class Level3Tutorial : MonoBehaviour
             Common.ShareInstance().isCurrentMapTutorial = true;
             UserData.Instance.Save();
         }
+        else
+            Common.ShareInstance().isCurrentMapTutorial = false;
     }
 
     private void Update()

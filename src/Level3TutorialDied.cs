@@ -28,6 +28,8 @@ public class Level3TutorialDied : MonoBehaviour
             Common.ShareInstance().isCurrentMapTutorial = true;
             UserData.Instance.Save();
         }
+        else
+            Common.ShareInstance().isCurrentMapTutorial = false;
     }
 
     private void OnTriggerEnter2D(Collider2D obj)

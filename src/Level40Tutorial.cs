@@ -24,6 +24,8 @@ public class Level40Tutorial : MonoBehaviour
             Common.ShareInstance().isCurrentMapTutorial = true;
             UserData.Instance.Save();
         }
+        else
+            Common.ShareInstance().isCurrentMapTutorial = false;
     }
 
     void Update()

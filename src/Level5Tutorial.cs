@@ -26,6 +26,8 @@ public class Level5Tutorial : MonoBehaviour
             Common.ShareInstance().isCurrentMapTutorial = true;
             UserData.Instance.Save();
         }
+        else
+            Common.ShareInstance().isCurrentMapTutorial = false;
     }
 
     private void OnTriggerEnter2D(Collider2D obj)

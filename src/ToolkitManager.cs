@@ -276,8 +276,8 @@ public class ToolkitManager : SimpleSingleton<ToolkitManager> {
 
     private void StarEaterTC(int cost){
 
-        // Allowed only while no star has been collected this level.
-        if (Common.ShareInstance().star > 0)
+        // Allowed only while no star has been collected this level and one is left to eat.
+        if (Common.ShareInstance().star > 0 || GameObject.FindGameObjectsWithTag(Settings.StarTag).Length == 0)
         {
             ShowPopupUseFail("星多多", "当前关卡没有吃到星星时，使用星多多可以获得任意位置的一颗星星.");
             return;
@@ -303,8 +303,9 @@ public class ToolkitManager : SimpleSingleton<ToolkitManager> {
     private void StarFragmentEaterTC(int cost)
     {
 
-        // Refused only once more than 3 fragments are held, so at 3 or fewer one more is granted.
-        if (Common.ShareInstance().starfragments > 3)
+        // Refused once more than 3 fragments are held, so at 3 or fewer one more is granted, or
+        // when no fragment is left to eat.
+        if (Common.ShareInstance().starfragments > 3 || GameObject.FindGameObjectsWithTag(Settings.StarFragmentTag).Length == 0)
         {
             ShowPopupUseFail("星多多", "只有在你没有金星的情况下才能使用.");
             return; 

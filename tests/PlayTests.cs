@@ -104,7 +104,8 @@ public class PlayTests : GameTest
     {
         var snake = new GameObject("Snake").AddComponent<MySnake>();
         new GameObject("Input").AddComponent<InputController>();
-        new GameObject("AutoPlay").AddComponent<AutoPlayGame>();
+        var auto = new GameObject("AutoPlay");
+        auto.AddComponent<AutoPlayGame>();
         Engine.Run(1.9f);
         Assert.Equal(Vector2.right, snake.direction);
         Engine.Run(0.2f);
@@ -112,6 +113,9 @@ public class PlayTests : GameTest
         Common.ShareInstance().isTurnRight = false;
         Engine.Run(2f);
         Assert.Equal(Vector2.right, snake.direction);
+        Engine.Run(2f);
+        Assert.Equal(Vector2.up, snake.direction);
+        UnityEngine.Object.Destroy(auto);
         Engine.Run(2f);
         Assert.Equal(Vector2.up, snake.direction);
     }

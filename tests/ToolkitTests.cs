@@ -215,17 +215,26 @@ public class ToolkitTests : GameTest
         var refused = new[] { ToolkitType.TOOLKIT_SHIELD, ToolkitType.TOOLKIT_STAR_EATER, ToolkitType.TOOLKIT_STAR_FRAGMENT_EATER,
             ToolkitType.TOOLKIT_IMMORTAL_SNAKE, ToolkitType.TOOLKIT_SURVIVAL, ToolkitType.TOOLKIT_MONSTER_HUNTER };
 
-        foreach (var type in refused)
+        void Refused(ToolkitType type)
         {
             manager.toolkitHolder.GetChild((int)type).GetComponent<Toolkit>().OnClick();
             var notice = GameObject.Find(PopupManager.Notification).GetComponent<Popup>();
             Assert.Null(GameObject.Find(PopupManager.ToolkitConfirm));
             notice.Close();
         }
+        foreach (var type in refused)
+            Refused(type);
         Engine.Run(1f);
-        Assert.Equal(1000f, UserData.Instance.Scoin);
         Assert.Equal(1, common.star);
         Assert.Equal(4, common.starfragments);
+
+        // With none left on the map, the star eaters are refused before charging.
+        common.star = common.starfragments = 0;
+        star.SetActive(false);
+        fragment.SetActive(false);
+        Refused(ToolkitType.TOOLKIT_STAR_EATER);
+        Refused(ToolkitType.TOOLKIT_STAR_FRAGMENT_EATER);
+        Assert.Equal(1000f, UserData.Instance.Scoin);
     }
 
     [Fact]

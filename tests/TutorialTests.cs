@@ -266,6 +266,11 @@ public class TutorialTests : GameTest
         Engine.Run(1.6f);
         Assert.Equal(new[] { "Level3", "Level3" }, loads);
         Assert.True(t3 == null);
+        Stage();
+        t = Add<Level3Tutorial>();
+        Engine.Step(Dt);
+        Enter(t);
+        Assert.False(Paused);
         QuietAfterRestart(typeof(Level3Tutorial));
     }
 
