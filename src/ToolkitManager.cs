@@ -303,8 +303,8 @@ public class ToolkitManager : SimpleSingleton<ToolkitManager> {
     private void StarFragmentEaterTC(int cost)
     {
 
-        // Refused once more than 3 fragments are held, so at 3 or fewer one more is granted, or
-        // when no fragment is left to eat.
+        // Refused once more than 3 fragments are held (at 3 or fewer one more is granted) or when
+        // no fragment is left to eat.
         if (Common.ShareInstance().starfragments > 3 || GameObject.FindGameObjectsWithTag(Settings.StarFragmentTag).Length == 0)
         {
             ShowPopupUseFail("星多多", "只有在你没有金星的情况下才能使用.");
