@@ -105,7 +105,7 @@ public class ToolkitManager : SimpleSingleton<ToolkitManager> {
         if (!CheckSCoin(cost))
             return;
 
-        Singleton<PopupManager>.Instance.OpenPopupToolkitConfirm((int)cost, ToolkitType.TOOLKIT_REVERSE_FOOD, () =>
+        Singleton<PopupManager>.Instance.OpenPopupToolkitConfirm(cost, ToolkitType.TOOLKIT_REVERSE_FOOD, () =>
         {
             // The effect waits half a second, and the final true makes the delay ignore Unity's
             // timeScale, so it still runs while the game is paused behind the popup.
@@ -145,11 +145,8 @@ public class ToolkitManager : SimpleSingleton<ToolkitManager> {
         if (!CheckSCoin(cost))
             return;
 
-        Singleton<PopupManager>.Instance.OpenPopupToolkitConfirm((int) cost, ToolkitType.TOOLKIT_SHIELD, () =>
+        Singleton<PopupManager>.Instance.OpenPopupToolkitConfirm(cost, ToolkitType.TOOLKIT_SHIELD, () =>
         {
-
-            var o = FindObjectOfType(typeof(SoundManager)) != null;
-
             DOVirtual.DelayedCall(0.5f, () =>
             {
                 Common.ShareInstance().isHaveHelmet = true;
@@ -286,7 +283,7 @@ public class ToolkitManager : SimpleSingleton<ToolkitManager> {
         if (!CheckSCoin(cost))
             return;
 
-        Singleton<PopupManager>.Instance.OpenPopupToolkitConfirm((int)cost, ToolkitType.TOOLKIT_STAR_EATER, () =>
+        Singleton<PopupManager>.Instance.OpenPopupToolkitConfirm(cost, ToolkitType.TOOLKIT_STAR_EATER, () =>
         {
             GameObject [] stars = GameObject.FindGameObjectsWithTag(Settings.StarTag);
 
