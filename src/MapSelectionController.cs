@@ -553,7 +553,7 @@ public class MapSelectionController : MonoBehaviour {
             // Rebuilding the map enables the bought levels and hides the purchase buttons.
             SettingLevelBtn();
             // GA - purchase chapter
-            Singleton<Analytics>.Instance.LogEvent(Analytics.Purchase, Analytics.PurchaseTypeChapter, string.Format("Chapter {0}", 2.ToString("00")), 1000);
+            Singleton<Analytics>.Instance.LogEvent(Analytics.Purchase, Analytics.PurchaseTypeChapter, string.Format("Chapter {0}", 2.ToString("00")), Settings.UnlockChapterPrice);
         });
     }
 
@@ -568,7 +568,7 @@ public class MapSelectionController : MonoBehaviour {
                 UserData.Instance.Save();
             }
             SettingLevelBtn();
-            Singleton<Analytics>.Instance.LogEvent(Analytics.Purchase, Analytics.PurchaseTypeChapter, string.Format("Chapter {0}", 3.ToString("00")), 1000);
+            Singleton<Analytics>.Instance.LogEvent(Analytics.Purchase, Analytics.PurchaseTypeChapter, string.Format("Chapter {0}", 3.ToString("00")), Settings.UnlockChapterPrice);
         });
     }
 
