@@ -20,15 +20,15 @@ namespace Chronos
     public enum AreaClockMode
     {
         /// <summary>
-        /// The timeline will adjust its days scale instantly.
+        /// The timeline will adjust its time scale instantly.
         /// </summary>
         Instant,
         /// <summary>
-        /// The timeline will adjust its days scale proportionally to the distance between itself and the closest edge of the area.
+        /// The timeline will adjust its time scale proportionally to the distance between itself and the closest edge of the area.
         /// </summary>
         PointToEdge,
         /// <summary>
-        /// The timeline will adjust its days scale proportionally to the distance between itself and the area entry point.
+        /// The timeline will adjust its time scale proportionally to the distance between itself and the area entry point.
         /// </summary>
         DistanceFromEntry
     }
